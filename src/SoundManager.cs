@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SoundManager : MonoBehaviour
+{
+    public AudioClip[] sounds;
+}

@@ -1,0 +1,17 @@
+// Plain stand-in for the Unity engine: the UI components that the scripts read and set.
+namespace UnityEngine.UI;
+
+public class Text : Component
+{
+    public string text;
+}
+
+public class Scrollbar : Component
+{
+    public float size;
+}
+
+public class Toggle : Component
+{
+    public bool isOn;
+}
