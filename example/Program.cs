@@ -26,7 +26,7 @@ while (!Engine.quit && (line = System.Console.ReadLine()) != null)
             menu.swapHowTo();
             break;
         case "toggle":
-            Click(menu, words[1].Trim());
+            Click(words[1].Trim());
             break;
         case "play":
             menu.LoadGame();
@@ -49,7 +49,7 @@ while (!Engine.quit && (line = System.Console.ReadLine()) != null)
     System.Console.WriteLine(menu == null ? Status() : Menu(menu));
 }
 
-static void Click(MenuScript menu, string name)
+static void Click(string name)
 {
     Toggle toggle = GameObject.Find(name)?.GetComponent<Toggle>();
     if (toggle == null)
@@ -58,7 +58,6 @@ static void Click(MenuScript menu, string name)
         return;
     }
     toggle.isOn = !toggle.isOn;
-    menu.Toggle(toggle);
 }
 
 static void Hold(float axis, float seconds)

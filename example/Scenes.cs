@@ -20,7 +20,8 @@ public static class Scenes
         menu.settings = new GameObject("Settings");
         foreach (string name in toggles)
         {
-            Child(name, menu.settings, 0, 0).AddComponent<Toggle>();
+            Toggle toggle = Child(name, menu.settings, 0, 0).AddComponent<Toggle>();
+            toggle.onValueChanged = on => menu.Toggle(toggle);
         }
         menu.howTo = new GameObject("HowTo");
         menu.settings.SetActive(false);

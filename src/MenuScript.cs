@@ -85,7 +85,7 @@ public class MenuScript : MonoBehaviour
                 GameObject.Find(togglePartial + 2.ToString()).GetComponent<Toggle>().isOn = false;
                 GameObject.Find(togglePartial + 3.ToString()).GetComponent<Toggle>().isOn = false;
             }
-            else if (toggle.isOn == false)
+            else if (toggle.isOn == false && togglePartial != "Gender")
             {
                 GameObject.Find(togglePartial + 2.ToString()).GetComponent<Toggle>().isOn = false;
             }

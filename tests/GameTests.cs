@@ -59,9 +59,12 @@ public class GameTests
     }
 
     [Theory]
-    [InlineData("+Gender1 +Gender3 Gender2", "Gender2")]
-    [InlineData("+Gender1 +Gender2 Gender3", "Gender3")]
-    [InlineData("+Gender2 +Gender3 Gender1", "Gender1")]
+    [InlineData("Gender1 Gender2", "Gender2")]
+    [InlineData("Gender3 Gender2", "Gender2")]
+    [InlineData("Gender1 Gender3", "Gender3")]
+    [InlineData("Gender2 Gender3", "Gender3")]
+    [InlineData("Gender2 Gender1", "Gender1")]
+    [InlineData("Gender3 Gender1", "Gender1")]
     [InlineData("Expand2 Reduce2", "Reduce1 Reduce2")]
     [InlineData("Reduce2 Expand2", "Expand1 Expand2")]
     [InlineData("Expand2 Reduce1", "Reduce1 Expand1")]
@@ -73,12 +76,8 @@ public class GameTests
         Find<MenuScript>("Menu").swapOptions();
         foreach (string name in clicks.Split(' '))
         {
-            Toggle toggle = Find<Toggle>(name.TrimStart('+'));
+            Toggle toggle = Find<Toggle>(name);
             toggle.isOn = !toggle.isOn;
-            if (name[0] != '+')
-            {
-                Find<MenuScript>("Menu").Toggle(toggle);
-            }
         }
         Assert.Equal(on, string.Join(" ", System.Array.FindAll(Scenes.toggles, n => Find<Toggle>(n).isOn)));
     }

@@ -13,5 +13,19 @@ public class Scrollbar : Component
 
 public class Toggle : Component
 {
-    public bool isOn;
+    public System.Action<bool> onValueChanged = delegate { };
+    bool value;
+
+    public bool isOn
+    {
+        get { return value; }
+        set
+        {
+            if (this.value != value)
+            {
+                this.value = value;
+                onValueChanged(value);
+            }
+        }
+    }
 }
