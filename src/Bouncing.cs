@@ -3,10 +3,10 @@ using UnityEngine;
 
 public class Bouncing : MonoBehaviour
 {
-    EdgeCollider2D edgeCollder;
+    EdgeCollider2D edgeCollider;
     void Awake()
     {
-        edgeCollder = GetComponent<EdgeCollider2D>();
+        edgeCollider = GetComponent<EdgeCollider2D>();
         CreateEdgeCollider();
     }
     void CreateEdgeCollider()
@@ -18,7 +18,7 @@ public class Bouncing : MonoBehaviour
         points.Add(Camera.main.ScreenToWorldPoint(new Vector2(0, Screen.height)));
         points.Add(Camera.main.ScreenToWorldPoint(Vector2.zero));
 
-        edgeCollder.SetPoints(points);
+        edgeCollider.SetPoints(points);
     }
 
     private void OnCollisionEnter2D(Collision2D collision)
@@ -30,17 +30,17 @@ public class Bouncing : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collider)
     {
-        Rigidbody2D objecRb = collider.GetComponent<Rigidbody2D>();
-        RaycastHit2D[] result = Physics2D.RaycastAll(collider.transform.position, objecRb.velocity);
+        Rigidbody2D objectRb = collider.GetComponent<Rigidbody2D>();
+        RaycastHit2D[] result = Physics2D.RaycastAll(collider.transform.position, objectRb.velocity);
         Vector2 inNormal = Vector2.Perpendicular(result[1].point - GetClosestPoint(collider.transform.position)).normalized;
 
 
-        objecRb.velocity = Vector3.Reflect(objecRb.velocity, inNormal);
+        objectRb.velocity = Vector3.Reflect(objectRb.velocity, inNormal);
     }
 
     private Vector2 GetClosestPoint(Vector2 position)
     {
-        Vector2[] points = edgeCollder.points;
+        Vector2[] points = edgeCollider.points;
 
         float minDistance = Vector2.Distance(position, points[0]);
         Vector2 closestPoint = points[0];
