@@ -47,8 +47,8 @@ public class MenuScript : MonoBehaviour
         {
             if (toggle.isOn == true && togglePartial == "Gender")
             {
-                GameObject.Find(togglePartial + 1.ToString()).GetComponent<Toggle>().isOn = false;
-                GameObject.Find(togglePartial + 3.ToString()).GetComponent<Toggle>().isOn = false;
+                GameObject.Find(togglePartial + 1).GetComponent<Toggle>().isOn = false;
+                GameObject.Find(togglePartial + 3).GetComponent<Toggle>().isOn = false;
 
                 print("gander");
             }
@@ -56,18 +56,18 @@ public class MenuScript : MonoBehaviour
             {
                 GameObject.Find("Expand2").GetComponent<Toggle>().isOn = false;
                 GameObject.Find("Expand1").GetComponent<Toggle>().isOn = false;
-                GameObject.Find(togglePartial + 1.ToString()).GetComponent<Toggle>().isOn = true;
+                GameObject.Find(togglePartial + 1).GetComponent<Toggle>().isOn = true;
             }
             else if (toggle.isOn == true && togglePartial == "Expand")
             {
                 GameObject.Find("Reduce2").GetComponent<Toggle>().isOn = false;
                 GameObject.Find("Reduce1").GetComponent<Toggle>().isOn = false;
-                GameObject.Find(togglePartial + 1.ToString()).GetComponent<Toggle>().isOn = true;
+                GameObject.Find(togglePartial + 1).GetComponent<Toggle>().isOn = true;
             }
 
             else if (toggle.isOn == true)
             {
-                GameObject.Find(togglePartial + 1.ToString()).GetComponent<Toggle>().isOn = true;
+                GameObject.Find(togglePartial + 1).GetComponent<Toggle>().isOn = true;
             }
         }
         else if (toggleEdge == "1")
@@ -82,12 +82,12 @@ public class MenuScript : MonoBehaviour
             }
             else if (toggle.isOn == true && togglePartial == "Gender")
             {
-                GameObject.Find(togglePartial + 2.ToString()).GetComponent<Toggle>().isOn = false;
-                GameObject.Find(togglePartial + 3.ToString()).GetComponent<Toggle>().isOn = false;
+                GameObject.Find(togglePartial + 2).GetComponent<Toggle>().isOn = false;
+                GameObject.Find(togglePartial + 3).GetComponent<Toggle>().isOn = false;
             }
             else if (toggle.isOn == false && togglePartial != "Gender")
             {
-                GameObject.Find(togglePartial + 2.ToString()).GetComponent<Toggle>().isOn = false;
+                GameObject.Find(togglePartial + 2).GetComponent<Toggle>().isOn = false;
             }
             print("runninghow");
         }
@@ -95,8 +95,8 @@ public class MenuScript : MonoBehaviour
         {
             if (toggle.isOn == true && toggle.name == "Gender3")
             {
-                GameObject.Find(togglePartial + 2.ToString()).GetComponent<Toggle>().isOn = false;
-                GameObject.Find(togglePartial + 1.ToString()).GetComponent<Toggle>().isOn = false;
+                GameObject.Find(togglePartial + 2).GetComponent<Toggle>().isOn = false;
+                GameObject.Find(togglePartial + 1).GetComponent<Toggle>().isOn = false;
                 print("runninghow2");
             }
         }
