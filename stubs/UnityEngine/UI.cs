@@ -14,16 +14,16 @@ public class Scrollbar : Component
 public class Toggle : Component
 {
     public System.Action<bool> onValueChanged = delegate { };
-    bool value;
+    bool on;
 
     public bool isOn
     {
-        get { return value; }
+        get { return on; }
         set
         {
-            if (this.value != value)
+            if (on != value)
             {
-                this.value = value;
+                on = value;
                 onValueChanged(value);
             }
         }
